@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class FollowerManager : MonoBehaviour {
+
+	void Start () 
+    {
+	
+	}
+	
+	void Update () 
+    {
+	
+	}
+}

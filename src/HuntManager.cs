@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using Keiwando.BigInteger;
+
+public class HuntManager : MonoBehaviour {
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Slash : StateMachineBehaviour
+{
+    private void OnStateExit()
+    {
+        Debug.Log("OVER");
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using Keiwando.BigInteger;
+
+public class Stat_Atk : StatManager
+{
+    public int increase_amount;
+    private BigInteger lvup_cost;
+
+    private void Awake()
+    {
+        gm = GameManager.instance;
+        // Count
+        max_lv = 999;
+        increase_amount = 50;
+        Load(0);
+        Refresh();
+    }
+    public override void Refresh()
+    {
+        gm.atk_lv = lv;
+        gm.Count_Attack_Power();
+        gm.Count_Critical_Damage();
+        lvup_cost = new BigInteger(gm.ep.data_rp[lv].rp_atk_cost);
+
+        gm.nc.Changer(null, lvup_cost, menu.txt_cost);
+        menu.txt_head.text = string.Format("Lv {0} {1}", lv, item_name);
+        menu.txt_info.text = "추가공격력 +" + (increase_amount * lv) + "%";
+        if (lv >= max_lv)
+        {
+            menu.txt_cost.text = "MAX";
+        }
+    }
+    public override void LvUp()
+    {
+        if (lv < max_lv)
+        {
+            if (gm.rm.rp >= lvup_cost)
+            {
+                gm.rm.rp -= lvup_cost;
+                lv++;
+                PlayerPrefs.SetInt(savename, lv);
+                Refresh();
+                Buy_Sound();
+            }
+        }
+    }
+}
