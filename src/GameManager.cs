@@ -513,12 +513,12 @@ public class GameManager : MonoBehaviour {
         }
         if (arti_atkmult.lv > 0)
         {
-            total_mult += (attack_power_origin + weapon_bonus) * (arti_atkmult.arti_amount / 100 * arti_atkmult.lv);
+            total_mult += (attack_power_origin + weapon_bonus) * (arti_atkmult.arti_amount * arti_atkmult.lv) / 100;
         }
         // 챕터 1), 이하의 스테이지에서 획득한 세계수 나뭇잎은 공격력을 10% 증가시킵니다.
         if (sm.monster_lv <= 200 && arti_understagepowerup.lv > 0)
         {
-            total_mult += (attack_power_origin + weapon_bonus) * (arti_understagepowerup.arti_amount / 100 * arti_understagepowerup.lv);
+            total_mult += (attack_power_origin + weapon_bonus) * (arti_understagepowerup.arti_amount * arti_understagepowerup.lv) / 100;
         }
         if (cheat_atk > 0)
         {

@@ -63,3 +63,12 @@ public class MonsterInfo_t
 {
 	public BossInfo[] mob;
 }
+
+public enum mob_list
+{
+	slime, goblin, wolf, // 1 월드
+	skeleton, ghost, orc, // 2 월드
+	golem, harpy, lizardman, // 3 월드
+	mummy, scorpion, sandworm, // 4 월드
+	sharkman, kraken, dragon_red // 5 월드
+}

@@ -146,9 +146,9 @@ public class Monster : MonoBehaviour
 	{
 		// Each tick waits 0.1 × gm.time_mult seconds but always takes 0.1 off boss_time.
 		yield return new WaitForSeconds(0.1f * gm.time_mult);
-		// Outside the batle state, no new tick is scheduled, so the countdown stops until
+		// Outside the field battle, no new tick is scheduled, so the countdown stops until
 		// Run_Boss_Timer is called again.
-		if (gm.sm.gt == game_state.batle)
+		if (gm.sm.gt == SpawnManager.game_type.field)
 		{
 			if (is_boss)
 			{
@@ -208,4 +208,9 @@ public class Monster : MonoBehaviour
 			}
 		}
 	}
+}
+
+public enum monster_state
+{
+	idle, attacked, dead
 }

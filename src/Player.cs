@@ -211,3 +211,8 @@ public class Player : MonoBehaviour
         eff_dash_slash[c].SetActive(true);
     }
 }
+
+public enum player_state
+{
+    none, idle, move, battle
+}

@@ -206,3 +206,18 @@ public class Relic : MonoBehaviour
     {
     }
 }
+
+public enum relic_state
+{
+    empty, have, locked
+}
+
+public enum relic_grade
+{
+    normal, magic, rare, unique, legend, epic
+}
+
+public enum relic_type
+{
+    none, atk_mult, atk_bonus, crit_chance, soul_mult, soul_atk_charge, crit_mult
+}
