@@ -40,6 +40,16 @@ public static class Game
     {
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return "";
+        string scene = Engine.sceneName;
+        try { return Answer(w); }
+        finally
+        {
+            if (Engine.sceneName != scene && !Engine.quitRequested) Engine.Frame();
+        }
+    }
+
+    static string Answer(string[] w)
+    {
         try
         {
             switch (w[0])
