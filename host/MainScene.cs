@@ -202,6 +202,7 @@ static class MainScene
 
         var fly = gm.rubyfly = Add<RubyFly>("RubyFly");
         fly.obj_rubyfly.AddComponent<Animator>();
+        fly.obj_rubyfly.AddComponent<Image>().sprite = Art("Icon/ruby");
         fly.eff_ruby.gameObject.SetActive(false);
 
         var dm = gm.dm = Add<DialogManager>("DialogManager");
@@ -250,6 +251,7 @@ static class MainScene
         var rebirth = gm.rebirth_mgr = Add<RebirthManager>("RebirthManager");
         rebirth.obj_window = win_rebirth;
         rebirth.img_cover.gameObject.SetActive(false);
+        rebirth.img_cover.color = new Color(1, 1, 1, 0);
         Into(win_rebirth, rebirth.txt_reward.gameObject);
         Add<AutoSoulManager>("AutoSoulManager");
 
