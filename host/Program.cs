@@ -76,9 +76,10 @@ public static class Game
                     return "unknown command: " + w[0] + " (tap, hold S, call OBJECT METHOD [ARG], wait S, show, quit)";
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMemberException)
+        catch (Exception e)
         {
-            return "error: " + e.Message;
+            // As the engine logs a script's exception and plays on
+            return "error: " + (e is TargetInvocationException ? e.InnerException : e).Message;
         }
     }
 
@@ -104,7 +105,8 @@ public static class Game
             PropertyInfo p = target.GetType().GetProperty(member, BindingFlags.Public | BindingFlags.Instance);
             if (m == null && p?.SetMethod != null && arg != null) m = p.SetMethod;
             if (m == null) continue;
-            object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+            Type type = arg == null ? null : m.GetParameters()[0].ParameterType;
+            object[] args = arg == null ? null : new[] { type.GetConstructor(new[] { typeof(string) }) != null ? Activator.CreateInstance(type, arg) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture) };
             try { return m.Invoke(target, args); }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
         }
