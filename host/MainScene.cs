@@ -141,6 +141,11 @@ static class MainScene
         rm.img_icon.gameObject.AddComponent<Shake>();
         Into(rm.msg_open_box, rm.img_msg_box.gameObject, rm.txt_popup_info.gameObject);
         Into(rm.msg_get_ms, rm.txt_get_ms.gameObject);
+        Into(rm.obj_upgrade, rm.txt_Upgrade_cost.gameObject);
+        Into(rm.obj_info, rm.img_icon.gameObject, rm.txt_name.gameObject, rm.txt_grade.gameObject, rm.txt_info.gameObject, rm.txt_reforge_cost.gameObject, rm.txt_sell_reward.gameObject, rm.obj_upgrade);
+        Into(rm.obj_shop, rm.txt_rp_box_ea.gameObject, rm.txt_ruby_box_0_ea.gameObject, rm.txt_ruby_box_1_ea.gameObject);
+        Into(rm.obj_open, rm.txt_slot_cost.gameObject);
+        Into(rm.obj_get_ms, rm.txt_ms_box_cost.Select(t => t.gameObject).ToArray());
         Into(win_relic, rm);
 
         gm.arti_slavepower = Artifact<Arti_SlavePower>("arti_slavepower");
