@@ -15,6 +15,7 @@ static class MainScene
         gm.as_crit = Many<AudioSource>("GameManager.as_crit", 3, gm.transform);
         gm.as_dead = Many<AudioSource>("GameManager.as_dead", 3, gm.transform);
         gm.btn_atk.SetActive(true);
+        gm.txt_current_speed.text = "x1";
 
         // 창: 대화가 끝나면 열리거나 메뉴 버튼으로 여는 것들
         GameObject win_stat = Go("win_stat", null, false), win_sword = Go("win_sword", null, false), win_relic = Go("win_relic", null, false);
@@ -97,6 +98,7 @@ static class MainScene
         };
         sm.txt_killcount = player.txt_killcount;
         sm.img_cover.gameObject.SetActive(false);
+        sm.img_cover.color = new Color(0, 0, 0, 0);
 
         var bm = gm.bm = Add<BackGroundManager>("BackGroundManager");
         bm.floor_block = Enumerable.Range(0, 9).Select(i => Block("floor_" + i, -12 + 3 * i, -3)).ToArray();
