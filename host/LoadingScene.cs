@@ -1,4 +1,6 @@
 // The scene "LoadingScene": a tip, a monster and the progress bar while the next scene loads.
+using System.Linq;
+using UnityEngine.UI;
 using static Scene;
 
 static class LoadingScene
@@ -6,6 +8,8 @@ static class LoadingScene
     public static void Build()
     {
         var lm = Add<LoadingSceneManager>("LoadingSceneManager");
+        // 진행 바는 빈 채로 시작한다 (Image.fillAmount의 기본값은 1)
+        Enumerable.Range(0, lm.transform.childCount).Select(i => lm.transform.GetChild(i).GetComponent<Image>()).First(i => i != null).fillAmount = 0;
         lm.monster_code = new[] { "slime", "goblin", "skeleton", "golem", "sharkman" };
         lm.tip = new[]
         {
