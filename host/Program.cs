@@ -40,11 +40,11 @@ public static class Game
     {
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return "";
-        string scene = Engine.sceneName;
+        int loads = Engine.loadCount;
         try { return Answer(w); }
         finally
         {
-            if (Engine.sceneName != scene && !Engine.quitRequested) Engine.Frame();
+            if (Engine.loadCount != loads && !Engine.quitRequested) Engine.Frame();
         }
     }
 

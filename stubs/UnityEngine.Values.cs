@@ -81,11 +81,12 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale { get; set; } = 1f;
-        /// <summary>Game time: the sum of every frame's scaled step.</summary>
-        public static float time { get; private set; }
+        /// <summary>Game time: the sum of every frame's scaled step, kept in double so that waits end on time.</summary>
+        internal static double now;
+        public static float time { get { return (float)now; } }
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
-        internal static void Advance() { time += deltaTime; }
-        internal static void Reset() { time = 0; timeScale = 1f; }
+        internal static void Advance() { now += timeScale / 60.0; }
+        internal static void Reset() { now = 0; timeScale = 1f; }
     }
 
     public static class Debug

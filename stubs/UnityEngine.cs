@@ -178,7 +178,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal float resume_time;
+        internal double resume_time;
         internal int resume_frame;
         internal Coroutine waiting_for;
         internal bool done;
@@ -232,6 +232,8 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static bool quitRequested { get; internal set; }
         public static string sceneName { get; private set; }
+        /// <summary>How many scenes were loaded, a scene loading itself again included.</summary>
+        public static int loadCount { get; private set; }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
@@ -272,6 +274,7 @@ namespace UnityEngine
             if (!scenes.ContainsKey(scene)) throw new ArgumentException("no scene named " + scene);
             Unload();
             sceneName = scene;
+            loadCount++;
             building = true;
             try { scenes[scene](); }
             finally { building = false; }
@@ -452,7 +455,7 @@ namespace UnityEngine
                 co.resume_frame = frameCount + 1;
                 co.resume_time = 0;
                 co.waiting_for = null;
-                if (y is WaitForSeconds w) co.resume_time = Time.time + w.seconds;
+                if (y is WaitForSeconds w) co.resume_time = Time.now + w.seconds - 1e-6;
                 else if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 else if (y is Coroutine other) co.waiting_for = other;
                 return;
@@ -476,7 +479,7 @@ namespace UnityEngine
                 if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.gameObject.destroyed) Call(mb, "Update");
             foreach (Coroutine co in objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).SelectMany(m => m.coroutines).ToList())
             {
-                if (co.done || frameCount < co.resume_frame || Time.time < co.resume_time) continue;
+                if (co.done || frameCount < co.resume_frame || Time.now < co.resume_time) continue;
                 if (co.waiting_for != null && !co.waiting_for.done) continue;
                 Step(co);
             }

@@ -91,11 +91,11 @@ public class BattleTests : Play
         Assert.Contains("Attack.txt_push_atk: 끄기", Run("show"));
 
         Run("hold 1.5");
-        Assert.Equal(10, Touches());
+        Assert.Equal(11, Touches());
 
         Run("call Attack Push_Atk_OnOff");
         Run("hold 1.5");
-        Assert.Equal(11, Touches());
+        Assert.Equal(12, Touches());
         Assert.Contains("Attack.txt_push_atk: 켜기", Run("show"));
     }
 
@@ -191,7 +191,7 @@ public class BattleTests : Play
         Stage(20, 10);
         Main();
 
-        Run("wait 12");
+        Run("wait 10.5");
         string show = Run("show");
         Assert.Contains("MainManager.txt_msg_info: 보스가 도망쳤습니다!", show);
         Assert.Contains("Player.txt_killcount: 수련중", show);
