@@ -14,13 +14,6 @@ public class BattleTests : Play
         PlayerPrefs.SetInt("kill_count", kills);
     }
 
-    static void Dialog()
-    {
-        for (int i = 0; i < 40 && gm.dm.obj_dialog.activeSelf; i++) Run("call DialogManager Next_Line");
-    }
-
-    static bool Shown(string name) => Engine.Objects.Any(g => g.name == name && g.activeInHierarchy);
-
     static int Touches() => int.Parse(gm.info.total_touch.ToString());
 
     static void Kill()
@@ -197,7 +190,7 @@ public class BattleTests : Play
         Assert.Contains("Player.txt_killcount: 수련중", show);
         Assert.True(Shown("SpawnManager.btn_call_boss"));
         Assert.False(gm.player.mob.is_boss);
-        Dialog();
+        EndDialog();
         Assert.True(Shown("win_stat"));
 
         Run("call SpawnManager Make_Boss");
@@ -219,7 +212,7 @@ public class BattleTests : Play
         Main();
 
         Run("wait 12");
-        Dialog();
+        EndDialog();
 
         Assert.Equal(failed + 1, PlayerPrefs.GetInt("boss_failed"));
         foreach (string w in new[] { "win_stat", "win_sword", "win_rebirth" }) Assert.Equal(w == window, Shown(w));
@@ -240,7 +233,7 @@ public class BattleTests : Play
 
         Kill();
         Assert.True(gm.dm.obj_dialog.activeSelf);
-        Dialog();
+        EndDialog();
 
         Assert.Equal(1, PlayerPrefs.GetInt(lockname));
         Assert.Equal(atk, gm.attack_power);

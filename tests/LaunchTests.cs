@@ -6,17 +6,6 @@ using Xunit;
 
 public class LaunchTests : Play
 {
-    static List<string> Logs(System.Action act)
-    {
-        var logs = new List<string>();
-        System.Action<string> keep = Debug.Output;
-        Debug.Output = logs.Add;
-        try { act(); } finally { Debug.Output = keep; }
-        return logs;
-    }
-
-    static bool Open(string name) { return Engine.Objects.First(g => g.name == name).activeInHierarchy; }
-
     [Fact]
     public void Opening_comic_goes_cut_by_cut_through_loading_to_main()
     {
@@ -228,8 +217,8 @@ public class LaunchTests : Play
         Run("call MainManager Close_All_Window");
         Assert.False(mm.win_stat.activeSelf);
         Run("call win_stat SetActive true");
-        Assert.True(Open("tab_soul"));
-        Assert.False(Open("tab_ruby"));
+        Assert.True(Shown("tab_soul"));
+        Assert.False(Shown("tab_ruby"));
     }
 
     [Fact]

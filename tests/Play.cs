@@ -1,6 +1,8 @@
 // Starts a scene the way the start program does, with a save folder of its own for each test.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +28,25 @@ public abstract class Play : IDisposable
     }
 
     protected static string Run(string command) { return Game.Run(command); }
+
+    protected static bool Shown(string name) { return Engine.Objects.Any(g => g.name == name && g.activeInHierarchy); }
+
+    /// <summary>Presses the dialog on until it closes.</summary>
+    protected static void EndDialog()
+    {
+        for (int i = 0; i < 50 && GameManager.instance.dm.obj_dialog.activeSelf; i++) Run("call DialogManager Next_Line");
+        Assert.False(GameManager.instance.dm.obj_dialog.activeSelf);
+    }
+
+    /// <summary>What Debug.Log printed while the action ran.</summary>
+    protected static List<string> Logs(Action act)
+    {
+        var logs = new List<string>();
+        Action<string> keep = Debug.Output;
+        Debug.Output = logs.Add;
+        try { act(); } finally { Debug.Output = keep; }
+        return logs;
+    }
 
     public void Dispose()
     {

@@ -17,12 +17,6 @@ public class RebirthTests : Play
 
     static BigInteger Rp(GameManager gm, int stage) { return new BigInteger(gm.ep.data_rp[stage - 1].rp_acc); }
 
-    static void EndDialog(GameManager gm)
-    {
-        for (int i = 0; i < 50 && gm.dm.obj_dialog.activeSelf; i++) Run("call DialogManager Next_Line");
-        Assert.False(gm.dm.obj_dialog.activeSelf);
-    }
-
     [Fact]
     public void Open_shows_the_rp_of_the_stage_plus_rp_mult()
     {
@@ -141,7 +135,7 @@ public class RebirthTests : Play
         Run("wait 2");
         gm = GameManager.instance;
         Assert.StartsWith(gm.dm.txt_line.text, gm.ep.dialog_sword_stat[0].line);
-        EndDialog(gm);
+        EndDialog();
         Assert.True(gm.mm.win_sword.activeSelf);
 
         Run("quit");
@@ -153,7 +147,7 @@ public class RebirthTests : Play
         gm = GameManager.instance;
         Assert.Equal(2, gm.rebirth_mgr.rebirth_count);
         Assert.StartsWith(gm.dm.txt_line.text, gm.ep.dialog_magic_stone[0].line);
-        EndDialog(gm);
+        EndDialog();
         Assert.True(gm.mm.win_relic.activeSelf);
         Assert.False(gm.mm.win_sword.activeSelf);
     }

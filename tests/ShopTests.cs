@@ -7,15 +7,6 @@ using Xunit;
 
 public class ShopTests : Play
 {
-    static List<string> Logs(System.Action act)
-    {
-        var logs = new List<string>();
-        System.Action<string> keep = Debug.Output;
-        Debug.Output = logs.Add;
-        try { act(); } finally { Debug.Output = keep; }
-        return logs;
-    }
-
     static void Paid(string id)
     {
         Game.Find<Purchaser>().ProcessPurchase(new PurchaseEventArgs(new Product(id, ProductType.Consumable)));
