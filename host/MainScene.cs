@@ -217,10 +217,10 @@ static class MainScene
         dm.texting.txt_line = dm.txt_line;
         dm.texting.delay = 0.03f;
         Into(dm.obj_dialog, dm);
-        dm.menu = Add<Menu>("Windows");
-        dm.menu.windows = new[] { win_stat, win_sword, win_relic, win_rebirth, win_shop, win_info, win_option };
 
         var mm = gm.mm = Add<MainManager>("MainManager");
+        dm.menu = mm.gameObject.AddComponent<Menu>();
+        dm.menu.windows = new[] { win_stat, win_sword, win_relic, win_rebirth, win_shop, win_info, win_option };
         mm.win_stat = win_stat;
         mm.win_sword = win_sword;
         mm.win_relic = win_relic;

@@ -125,7 +125,7 @@ public static class Game
             if (t != null && t.text != "") sb.Append(g.name).Append(": ").Append(t.text).Append('\n');
             else if (i != null && i.sprite != null) sb.Append(g.name).Append(": [").Append(i.sprite.name).Append("]\n");
         }
-        IEnumerable<string> open = shown.Where(g => g.GetComponents<Component>().Length == 1).Select(g => g.name);
+        IEnumerable<string> open = shown.Where(g => g.GetComponents<Component>().All(c => c is Transform || c is Menu || c is ObjectTimer || c is Button)).Select(g => g.name);
         sb.Append("[open] ").Append(string.Join(", ", open));
         return sb.ToString();
     }
