@@ -262,7 +262,6 @@ static class MainScene
         Into(win_rebirth, rebirth.txt_reward.gameObject);
         Add<AutoSoulManager>("AutoSoulManager");
 
-        gm.st_swordsmanship.menu.obj_menu.SetActive(true);
         option.all_audio = gm.as_slash.Concat(gm.as_crit).Concat(gm.as_dead).Append(gm.as_cash).Append(gm.as_sound_eff).ToArray();
         gm.img_cover.SetActive(false);
         Timer(1.5f, mm.obj_meesage, rm.msg_get_ms, king.obj_window);
