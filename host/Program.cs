@@ -44,7 +44,8 @@ public static class Game
         try { return Answer(w); }
         finally
         {
-            if (Engine.loadCount != loads && !Engine.quitRequested) Engine.Frame();
+            // A scene switched at the end of the last frame has its first frame (its Start) before the answer
+            if (Engine.loadCount != loads && Engine.loadFrame == Engine.frameCount && !Engine.quitRequested) Engine.Frame();
         }
     }
 

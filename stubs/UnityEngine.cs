@@ -28,11 +28,7 @@ namespace UnityEngine
             return (T)map[original];
         }
 
-        public static void Destroy(Object obj)
-        {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) Engine.DestroyTree(go);
-        }
+        public static void Destroy(GameObject obj) { Engine.DestroyTree(obj); }
 
         public override string ToString() { return name; }
     }
@@ -177,10 +173,9 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal double resume_time;
         internal int resume_frame;
-        internal Coroutine waiting_for;
         internal bool done;
     }
 
@@ -196,8 +191,7 @@ namespace UnityEngine
                 Debug.Log("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = this };
-            co.stack.Push(routine);
+            var co = new Coroutine { owner = this, routine = routine };
             coroutines.Add(co);
             Engine.Step(co);
             return co;
@@ -234,6 +228,7 @@ namespace UnityEngine
         public static string sceneName { get; private set; }
         /// <summary>How many scenes were loaded, a scene loading itself again included.</summary>
         public static int loadCount { get; private set; }
+        public static int loadFrame { get; private set; }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static IEnumerable<GameObject> Objects { get { return objects.ToList(); } }
@@ -275,13 +270,14 @@ namespace UnityEngine
             Unload();
             sceneName = scene;
             loadCount++;
+            loadFrame = frameCount;
             building = true;
             try { scenes[scene](); }
             finally { building = false; }
             foreach (MonoBehaviour mb in Ordered(objects)) Wake(mb);
         }
 
-        static IEnumerable<MonoBehaviour> Ordered(IEnumerable<GameObject> gos)
+        static List<MonoBehaviour> Ordered(IEnumerable<GameObject> gos)
         {
             return gos.SelectMany(g => g.components.OfType<MonoBehaviour>()).OrderBy(m => ExecutionOrder(m.GetType())).ToList();
         }
@@ -433,33 +429,16 @@ namespace UnityEngine
         /// <summary>Runs a coroutine on to its next yield and notes when it resumes.</summary>
         internal static void Step(Coroutine co)
         {
-            while (!co.done)
+            bool more = co.routine.MoveNext();
+            if (co.done) return;
+            if (!more)
             {
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (TargetInvocationException e) { throw Unwrap(e); }
-                if (co.done) return;
-                if (!more)
-                {
-                    co.stack.Pop();
-                    if (co.stack.Count == 0)
-                    {
-                        co.done = true;
-                        co.owner.coroutines.Remove(co);
-                        return;
-                    }
-                    continue;
-                }
-                object y = top.Current;
-                co.resume_frame = frameCount + 1;
-                co.resume_time = 0;
-                co.waiting_for = null;
-                if (y is WaitForSeconds w) co.resume_time = Time.now + w.seconds - 1e-6;
-                else if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                else if (y is Coroutine other) co.waiting_for = other;
+                co.done = true;
+                co.owner.coroutines.Remove(co);
                 return;
             }
+            co.resume_frame = frameCount + 1;
+            co.resume_time = co.routine.Current is WaitForSeconds w ? Time.now + w.seconds - 1e-6 : 0;
         }
 
         /// <summary>One frame: the clock, Start, Update, the coroutines, then the end of the frame.</summary>
@@ -467,7 +446,8 @@ namespace UnityEngine
         {
             frameCount++;
             Time.Advance();
-            foreach (MonoBehaviour mb in Ordered(objects))
+            List<MonoBehaviour> ordered = Ordered(objects);
+            foreach (MonoBehaviour mb in ordered)
             {
                 if (!mb.started && mb.awoken && mb.enabled && mb.gameObject.activeInHierarchy && !mb.gameObject.destroyed)
                 {
@@ -475,38 +455,37 @@ namespace UnityEngine
                     Call(mb, "Start");
                 }
             }
-            foreach (MonoBehaviour mb in Ordered(objects))
+            foreach (MonoBehaviour mb in ordered)
                 if (mb.started && mb.enabled && mb.gameObject.activeInHierarchy && !mb.gameObject.destroyed) Call(mb, "Update");
             foreach (Coroutine co in objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).SelectMany(m => m.coroutines).ToList())
             {
                 if (co.done || frameCount < co.resume_frame || Time.now < co.resume_time) continue;
-                if (co.waiting_for != null && !co.waiting_for.done) continue;
                 Step(co);
             }
             if (pending_async != null)
             {
                 pending_async.progress = 0.9f;
-                if (pending_async.allowSceneActivation) pending_scene = pending_async.scene;
+                if (pending_async.allowSceneActivation)
+                {
+                    pending_async.isDone = true;
+                    pending_scene = pending_async.scene;
+                    pending_async = null;
+                }
             }
             if (pending_scene != null)
             {
                 string next = pending_scene;
                 pending_scene = null;
-                if (pending_async != null && pending_async.scene == next)
-                {
-                    pending_async.isDone = true;
-                    pending_async = null;
-                }
                 Load(next);
             }
-            PlayerPrefs.Save();
         }
 
         /// <summary>Quitting: every script hears OnApplicationPause and OnApplicationQuit, then PlayerPrefs is saved.</summary>
         public static void Quit()
         {
-            foreach (MonoBehaviour mb in Ordered(objects).Where(m => m.awoken).ToList()) Call(mb, "OnApplicationPause");
-            foreach (MonoBehaviour mb in Ordered(objects).Where(m => m.awoken).ToList()) Call(mb, "OnApplicationQuit");
+            List<MonoBehaviour> awake = Ordered(objects).Where(m => m.awoken).ToList();
+            foreach (MonoBehaviour mb in awake) Call(mb, "OnApplicationPause");
+            foreach (MonoBehaviour mb in awake) Call(mb, "OnApplicationQuit");
             PlayerPrefs.Save();
             quitRequested = true;
         }
