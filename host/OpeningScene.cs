@@ -12,7 +12,7 @@ static class OpeningScene
     public static void Build()
     {
         var om = Add<OpeningManager>("OpeningManager");
-        om.img_cartoon = Many<Image>("OpeningManager.img_cartoon", 3, om.transform, false);
+        om.img_cartoon = Many<Image>("OpeningManager.img_cartoon", cuts.Max(), om.transform, false);
         om.opening = cuts.Select((n, page) => new Cartoon { cut = Enumerable.Range(1, n).Select(c => Art("Opening/page_" + page + "_cut_" + c)).ToArray() }).ToArray();
     }
 }
