@@ -44,7 +44,7 @@ static class Scene
                 string name = owner + "." + f.Name;
                 if (f.FieldType == typeof(GameObject)) f.SetValue(target, Go(name, parent, false));
                 else if (leaf_types.Contains(f.FieldType)) f.SetValue(target, Go(name, parent).AddComponent(f.FieldType));
-                else if (f.FieldType.IsClass && f.FieldType.IsSerializable && !f.FieldType.IsArray && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                else if (f.FieldType.IsClass && f.FieldType.GetCustomAttribute<SerializableAttribute>() != null && !f.FieldType.IsArray && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
                 {
                     object inner = Activator.CreateInstance(f.FieldType);
                     Fill(inner, owner, parent);
