@@ -171,6 +171,7 @@ static class MainScene
         gm.buff_tm100 = Potion<Buff_Time100>("potion_time100", win_shop);
         gm.buff_tm100.on_state_savename = "potion_time100_on";
         gm.buff_tm100.time_savename = "potion_time100_time";
+        gm.buff_tm100.eff_wind.transform.SetParent(gm.buff_tm100.transform);
         gm.buff_pwup = Potion<Buff_PowerUp>("potion_powerup", win_shop);
         gm.buff_pwup.on_state_savename = "potion_powerup_on";
         gm.buff_pwup.time_savename = "potion_powerup_time";

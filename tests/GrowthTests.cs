@@ -105,12 +105,14 @@ public class GrowthTests : Play
         Assert.Equal(0, potion.ea);
         Assert.Equal(2f, Time.timeScale);
         Assert.True(potion.eff_wind.activeSelf && potion.img_time_gauge.gameObject.activeSelf);
+        Run("call win_shop SetActive false");
+        Assert.True(Shown("Buff_Time100.eff_wind"));
         Run("wait 150");
         Assert.InRange(potion.img_time_gauge.fillAmount, 0.45f, 0.55f);
         Run("wait 170");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, gm.time_mult);
-        Assert.False(potion.eff_wind.activeSelf || potion.img_time_gauge.gameObject.activeSelf);
+        Assert.False(Shown("Buff_Time100.eff_wind") || potion.img_time_gauge.gameObject.activeSelf);
     }
 
     [Fact]
