@@ -112,7 +112,7 @@ public class GrowthTests : Play
         Run("wait 170");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1f, gm.time_mult);
-        Assert.False(Shown("Buff_Time100.eff_wind") || potion.img_time_gauge.gameObject.activeSelf);
+        Assert.False(potion.eff_wind.activeSelf || potion.img_time_gauge.gameObject.activeSelf);
     }
 
     [Fact]
