@@ -9,6 +9,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections;
+using System.Collections.Generic;
 
 public class Attack : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
@@ -30,6 +31,8 @@ public class Attack : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     }
 
     bool is_auto_atk_run;
+    // The fingers that were counted, so that releasing a finger that was not counted changes nothing.
+    HashSet<int> counted_pointers = new HashSet<int>();
 
     public bool is_click;
     public int touch_limit;
@@ -41,7 +44,10 @@ public class Attack : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         if (PlayerPrefs.HasKey("push_attack"))
         {
             btn_push_atk.SetActive(true);
-            Push_Atk_OnOff();
+            if (!push_atk_on)
+            {
+                Push_Atk_OnOff();
+            }
         }
     }
     GameManager gm;
@@ -67,6 +73,7 @@ public class Attack : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
             if (touch_count == 0 && !is_auto_atk_run)
             {
                 touch_count++;
+                counted_pointers.Add(data.pointerId);
                 StartCoroutine(Cor_Auto_Attack());
                 is_auto_atk_run = true;
             }
@@ -74,11 +81,16 @@ public class Attack : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         else if (touch_count < touch_limit)
         {
             touch_count++;
+            counted_pointers.Add(data.pointerId);
             gm.OneClick();
         }
     }
     public void OnPointerUp(PointerEventData data)
     {
+        if (!counted_pointers.Remove(data.pointerId))
+        {
+            return;
+        }
         touch_count--;
         if (touch_count <= 0)
         {

@@ -88,7 +88,7 @@ public class ExcelParser : MonoBehaviour
         {
             string path = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
             path = Application.dataPath + "/Raw/";
-            return System.IO.Path.Combine(System.IO.Path.Combine(path, "Documents"), filename);
+            return System.IO.Path.Combine(path, filename);
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
@@ -115,7 +115,7 @@ public class ExcelParser : MonoBehaviour
         {
             string path = Application.dataPath.Substring(0, Application.dataPath.Length - 5);
             path = Application.dataPath + "/Raw/";
-            return System.IO.Path.Combine(System.IO.Path.Combine(path, "Documents"), filename);
+            return System.IO.Path.Combine(path, filename);
         }
         else if (Application.platform == RuntimePlatform.Android)
         {

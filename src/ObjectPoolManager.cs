@@ -128,7 +128,10 @@ public class ObjectPoolManager : MonoBehaviour
 	void OnDestroy()
 	{
 		slash_pool.Dispose();
-		// Clearing the field makes GetInstance return null once the manager is gone.
-		singleton = null;
+		// Clearing the field makes GetInstance return null once the registered manager is gone.
+		if (singleton == this)
+		{
+			singleton = null;
+		}
 	}
 }

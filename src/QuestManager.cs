@@ -275,6 +275,7 @@ public class QuestManager : MonoBehaviour
                 quest_goal = data_play_time[quest_grade];
                 txt_quest_goal.text = string.Format("게임 {0} 분 동안 플레이", quest_goal / 60);
                 PlayerPrefs.SetInt("quest_kind_num", 4);
+                StopAllCoroutines();
                 StartCoroutine(Cor_Play_Timer());
                 break;
 

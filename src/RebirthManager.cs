@@ -80,6 +80,10 @@ public class RebirthManager : MonoBehaviour
                 img_cover.gameObject.SetActive(true);
                 StartCoroutine(Cor_Cover(Rebirthx2));
             }
+            else
+            {
+                gm.mm.Pop_Message("루비가 부족합니다");
+            }
         }
         else
         {

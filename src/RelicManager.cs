@@ -489,7 +489,7 @@ public class RelicManager : MonoBehaviour
         if (ms >= data_upgrade_cost[now_relic.grade])
         {
             ms -= data_upgrade_cost[now_relic.grade];
-            float a = Random.Range(0f, 0f);
+            float a = Random.Range(0f, 100f);
             if (a <= data_relic_upgrade_chance[now_relic.grade])
             {
                 string saving = "relic_grade_" + current_relic;

@@ -203,7 +203,10 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData { }
+    public class PointerEventData
+    {
+        public int pointerId { get; set; }
+    }
 
     public interface IPointerDownHandler
     {

@@ -210,7 +210,12 @@ namespace UnityEngine
     }
 
     public class ScriptableObject : Object { }
-    public class StateMachineBehaviour : ScriptableObject { }
+    public class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public struct AnimatorStateInfo { }
 
     /// <summary>The player loop: scenes registered by the host, the frames and the life cycle.</summary>
     public static class Engine

@@ -1,6 +1,7 @@
 using System.Linq;
 using Keiwando.BigInteger;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 public class BattleTests : Play
@@ -26,6 +27,8 @@ public class BattleTests : Play
     public void Tap_hurts_the_monster_pays_tap_soul_and_charges_the_gauge()
     {
         Main();
+        // A second pool manager removes itself and leaves the first one serving the effects.
+        new GameObject("ObjectPoolManager").AddComponent<ObjectPoolManager>();
         Monster mob = gm.player.mob;
         BigInteger hp = mob.hp;
         string hp_text = mob.txt_hp.text;
@@ -86,9 +89,18 @@ public class BattleTests : Play
         Run("hold 1.5");
         Assert.Equal(11, Touches());
 
+        // A second finger that touches and lifts does not end the first one's hold.
+        gm.am.OnPointerDown(new PointerEventData());
+        Run("wait 0.5");
+        gm.am.OnPointerDown(new PointerEventData { pointerId = 1 });
+        gm.am.OnPointerUp(new PointerEventData { pointerId = 1 });
+        Run("wait 1");
+        gm.am.OnPointerUp(new PointerEventData());
+        Assert.Equal(22, Touches());
+
         Run("call Attack Push_Atk_OnOff");
         Run("hold 1.5");
-        Assert.Equal(12, Touches());
+        Assert.Equal(23, Touches());
         Assert.Contains("Attack.txt_push_atk: 켜기", Run("show"));
     }
 

@@ -90,6 +90,21 @@ public class QuestMailTests : Play
     }
 
     [Fact]
+    public void A_play_time_quest_drawn_while_one_runs_counts_one_second_a_second()
+    {
+        Quest(4, 0);
+        PlayerPrefs.SetInt("ruby", 20);
+        GameManager gm = Main();
+        Run("wait 0.5");
+
+        Random.InitState(6);
+        Run("call QuestManager Quest_Change");
+        Assert.StartsWith("게임", gm.qm.txt_quest_goal.text);
+        Run("wait 3.2");
+        Assert.StartsWith("0:03/", gm.qm.txt_percent.text);
+    }
+
+    [Fact]
     public void Quest_Change_costs_20_rubies_or_says_there_are_too_few()
     {
         Quest(1, 0, "quest_tap_count", 50);

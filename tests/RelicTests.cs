@@ -133,8 +133,16 @@ public class RelicTests : Play
     public void Upgrade_gives_the_next_grade_and_sell_pays_it_back()
     {
         Stone(0, 3, 1);
-        Relics(ms: 500);
+        Relics(ms: 700);
 
+        // A grade-3 stone goes up on half the rolls; a failed roll still takes the stones.
+        Run("call RelicManager Do_Upgrade");
+        Run("wait 1.1");
+        Assert.Equal(3, rm.relic[0].grade);
+        Assert.Equal(500, rm.ms);
+        Assert.Contains("MainManager.txt_msg_info: 아무일도 일어나지 않았다...", Run("show"));
+
+        Random.InitState(3);
         Run("call RelicManager Do_Upgrade");
         Run("wait 1.1");
 
