@@ -38,8 +38,8 @@ public class Eff_Slash : PoolableObject
     {
         _OnEnableContents();
 
-        float force = Random.Range(0, 350);
-        transform.eulerAngles = new Vector3(0, 0, force);
+        float angle = Random.Range(0, 350);
+        transform.eulerAngles = new Vector3(0, 0, angle);
         StartCoroutine("SetOff");
     }
 	void OnDisable () 

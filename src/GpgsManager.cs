@@ -17,9 +17,9 @@ public class GpgsManager : MonoBehaviour
 
     private void Awake ()
     {
-        PlayGamesClientConfiguration pl = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
+        PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
 
-        PlayGamesPlatform.InitializeInstance(pl);
+        PlayGamesPlatform.InitializeInstance(config);
         PlayGamesPlatform.DebugLogEnabled = false;
         PlayGamesPlatform.Activate();
     }

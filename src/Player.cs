@@ -191,24 +191,24 @@ public class Player : MonoBehaviour
         gm.camera_shake.shake = 0.3f;
         gm.qm.tap_count++;
     }
-    int a = 0, b = 0, c = 0;
+    int dash_next = 0, dash_prev = 0, dash_current = 0;
     void Dash_Motion()
     {
-        a = Random.Range(0, 2);
-        // Random.Range with int bounds returns 0 or 1, so c flips each call. Starting from b of 0,
-        // the triggers run Dash_1, then Dash_0, then Dash_1.
-        while (a == b)
+        dash_next = Random.Range(0, 2);
+        // Random.Range with int bounds returns 0 or 1, so dash_current flips each call. Starting
+        // from dash_prev of 0, the triggers run Dash_1, then Dash_0, then Dash_1.
+        while (dash_next == dash_prev)
         {
-            a = Random.Range(0, 2);
+            dash_next = Random.Range(0, 2);
         }
-        if (a != b)
-            c = a;
-        b = c;
+        if (dash_next != dash_prev)
+            dash_current = dash_next;
+        dash_prev = dash_current;
 
-        gm.p_ani.SetTrigger("Dash_" + c);
+        gm.p_ani.SetTrigger("Dash_" + dash_current);
         // Turning the slash off and on restarts it even if it is still active.
-        eff_dash_slash[c].SetActive(false);
-        eff_dash_slash[c].SetActive(true);
+        eff_dash_slash[dash_current].SetActive(false);
+        eff_dash_slash[dash_current].SetActive(true);
     }
 }
 

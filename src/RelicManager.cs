@@ -317,15 +317,15 @@ public class RelicManager : MonoBehaviour
         Debug.Log("Relic chance= " + ranchance);
         for (int i = 0; i < data_rp_box_chance.Length; i++)
         {
-            float a = 0;
+            float chance_total = 0;
 
             for (int k = 0; k < i; k++)
             {
-                a = a + data_rp_box_chance[k];
+                chance_total = chance_total + data_rp_box_chance[k];
             }
-            if (ranchance < a)
+            if (ranchance < chance_total)
             {
-                Debug.Log("Grade chance= " + a);
+                Debug.Log("Grade chance= " + chance_total);
 
                 string saving = "relic_grade_" + current_relic;
                 PlayerPrefs.SetInt(saving, i - 1);
@@ -389,14 +389,14 @@ public class RelicManager : MonoBehaviour
         Debug.Log("Relic chance= " + ranchance);
         for (int i = 1; i <= data_chance.Length; i++)
         {
-            float a = 0;
+            float chance_total = 0;
 
             for (int k = 1; k < i; k++)
             {
-                a = a + data_chance[k];
+                chance_total = chance_total + data_chance[k];
             }
 
-            if (ranchance < a)
+            if (ranchance < chance_total)
             {
                 gm.Play_SoundEff("box_open");
                 string saving = "relic_grade_" + current_relic;
@@ -489,8 +489,8 @@ public class RelicManager : MonoBehaviour
         if (ms >= data_upgrade_cost[now_relic.grade])
         {
             ms -= data_upgrade_cost[now_relic.grade];
-            float a = Random.Range(0f, 100f);
-            if (a <= data_relic_upgrade_chance[now_relic.grade])
+            float ranchance = Random.Range(0f, 100f);
+            if (ranchance <= data_relic_upgrade_chance[now_relic.grade])
             {
                 string saving = "relic_grade_" + current_relic;
                 int a_grade = now_relic.grade + 1;
