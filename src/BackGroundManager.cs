@@ -38,12 +38,12 @@ public class BackGroundManager : MonoBehaviour
     }
     public void Load_Background()
     {
-        img_far_bg.sprite = (Sprite)Resources.Load<Sprite>("BackGround/world_" + gm.sm.world + "/BackGround_Far");
+        img_far_bg.sprite = Resources.Load<Sprite>("BackGround/world_" + gm.sm.world + "/BackGround_Far");
         for (int i = 0; i < floor_block.Length; i++)
         {
             int k = Random.Range(0, 3);
             string fl = "BackGround/world_" + gm.sm.world + "/Floor_" + k.ToString();
-            floor_block[i].GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>(fl);
+            floor_block[i].GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(fl);
         }
         for (int i = 0; i < wall.Length; i++)
         {
@@ -61,7 +61,7 @@ public class BackGroundManager : MonoBehaviour
             }
             prev_wall = cur_wall;
             string wa = "BackGround/world_" + gm.sm.world + "/Wall_" + cur_wall.ToString();
-            wall[i].GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>(wa);
+            wall[i].GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(wa);
         }
     }
     public void Block_Move()
@@ -74,7 +74,7 @@ public class BackGroundManager : MonoBehaviour
             last_block.transform.position = new Vector3(first_block.transform.position.x + 3f, last_block.transform.position.y, last_block.transform.position.z);
             int r = Random.Range(0, 3);
             string fl = "BackGround/world_" + gm.sm.world + "/Floor_" + r.ToString();
-            last_block.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>(fl);
+            last_block.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(fl);
             first_block = last_block;
         }
         // Keeps the smallest x, so after the move last_block again names the rearmost tile.
@@ -102,7 +102,7 @@ public class BackGroundManager : MonoBehaviour
             prev_wall = cur_wall;
             string wa = "BackGround/world_" + gm.sm.world + "/Wall_" + cur_wall.ToString();
 
-            last_wall.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load<Sprite>(wa);
+            last_wall.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(wa);
             first_wall = last_wall;
         }
         for (int i = 0; i < wall.Length; i++)

@@ -34,7 +34,7 @@ public class DevManager : MonoBehaviour
         PlayerPrefs.SetFloat("playtime", playtime);
 
         int hour = (int)playtime / 3600;
-        GameManager.instance.info.info_total_play_time.text = string.Format("{2:N0}시간 {0:N0}분 {1:N0}초", (hour * 60 - (int)playtime / 60) * -1, (int)playtime % 60, (int)playtime / 3600);
+        GameManager.instance.info.info_total_play_time.text = string.Format("{2:N0}시간 {0:N0}분 {1:N0}초", (hour * 60 - (int)playtime / 60) * -1, (int)playtime % 60, hour);
 
         StartCoroutine(Cor_PlayTimer());
     }

@@ -130,7 +130,7 @@ public class GameManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// 소울을 PlayerPref에 저장
+    /// 소울을 PlayerPrefs에 저장
     /// </summary>
     public void Save_Soul ()
     {
@@ -409,8 +409,7 @@ public class GameManager : MonoBehaviour {
                         Player.instace.mob.hp -= attack_power;
 
                         int soundnum = UnityEngine.Random.Range(0, 3);
-                        string tempname = "Sounds/Attack_" + soundnum;
-                        as_slash[soundnum].clip = Resources.Load<AudioClip>(tempname);
+                        as_slash[soundnum].clip = Resources.Load<AudioClip>("Sounds/Attack_" + soundnum);
                         as_slash[soundnum].Play();
                         Atk_Motion();
                     }
@@ -577,8 +576,7 @@ public class GameManager : MonoBehaviour {
     public void Count_SoulAttack_Charge ()
     {
         soul_gauge_charge = 5; 
-        float amount = soul_gauge_charge * rm.soul_atk_charge; // 유물로 인한 소울어택 게이지 상승
-        soul_gauge_charge += amount;
+        soul_gauge_charge += soul_gauge_charge * rm.soul_atk_charge; // 유물로 인한 소울어택 게이지 상승
     }
 
     public void Count_Drop_Soul ()

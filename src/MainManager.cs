@@ -63,7 +63,6 @@ public class MainManager : MonoBehaviour
 
 	public void Open_Close_Icons()
 	{
-		bool click = true;
 		// Toggles on whether the panel is active itself: an active panel is hidden and an inactive
 		// one is shown, and the button sprite is swapped to match.
 		bool icon_open = obj_icons.activeSelf;
@@ -73,7 +72,7 @@ public class MainManager : MonoBehaviour
 			 obj_icons.SetActive(true);
 			img_btn_hide_icon.sprite = Resources.Load<Sprite>("UI/Btn_3x1_Icon_Hide");
 		}
-		else if (icon_open == click)
+		else if (icon_open == true)
 		{
 			obj_icons.SetActive(false);
 			img_btn_hide_icon.sprite = Resources.Load<Sprite>("UI/Btn_3x1_Icon_Open");

@@ -60,7 +60,7 @@ public class ObjectPoolManager : MonoBehaviour
 		// the same reason.
 		slash_pool = new ObjectPool<PoolableObject>(10, delegate
 		{
-			Eff_Slash slash_obj = (Eff_Slash)Instantiate(slash_prefab);
+			Eff_Slash slash_obj = Instantiate(slash_prefab);
 			slash_obj.Create(slash_pool);
 			return slash_obj;
 		});
@@ -68,7 +68,7 @@ public class ObjectPoolManager : MonoBehaviour
 
 		touch_pool = new ObjectPool<PoolableObject>(10, delegate
 		{
-			Eff_Touch touch_obj = (Eff_Touch)Instantiate(touch_prefab);
+			Eff_Touch touch_obj = Instantiate(touch_prefab);
 			touch_obj.Create(touch_pool);
 			return touch_obj;
 		});
@@ -78,7 +78,7 @@ public class ObjectPoolManager : MonoBehaviour
 		{
 			// Damage popups are created as children of damage_pop_folder, unlike the other
 			// effects.
-			Eff_DmgPop dmgpop_obj = (Eff_DmgPop)Instantiate(dmgpop_prefab, damage_pop_folder.transform);
+			Eff_DmgPop dmgpop_obj = Instantiate(dmgpop_prefab, damage_pop_folder.transform);
 			dmgpop_obj.Create(dmgpop_pool);
 			return dmgpop_obj;
 		});
@@ -86,23 +86,22 @@ public class ObjectPoolManager : MonoBehaviour
 
 		dead_pool = new ObjectPool<PoolableObject>(5, delegate
 		{
-			Eff_Dead dead_obj = (Eff_Dead)Instantiate(dead_prefab);
+			Eff_Dead dead_obj = Instantiate(dead_prefab);
 			dead_obj.Create(dead_pool);
 			return dead_obj;
 		});
 		dead_pool.Allocate();
 		swordline_pool = new ObjectPool<PoolableObject>(5, delegate
 		{
-			Eff_SwordLine swordline_obj = (Eff_SwordLine)Instantiate(swordline_prefab);
+			Eff_SwordLine swordline_obj = Instantiate(swordline_prefab);
 			swordline_obj.Create(swordline_pool);
 			return swordline_obj;
 		});
 		swordline_pool.Allocate();
 		swordline1_pool = new ObjectPool<PoolableObject>(5, delegate
 		{
-			// Each cast must match its prefab field's type; the same factory pattern repeats for
-			// every sword line pool.
-			Eff_SwordLine1 swordline_obj = (Eff_SwordLine1)Instantiate(swordline1_prefab);
+			// The same factory pattern repeats for every sword line pool.
+			Eff_SwordLine1 swordline_obj = Instantiate(swordline1_prefab);
 			swordline_obj.Create(swordline1_pool);
 			return swordline_obj;
 		});
@@ -110,7 +109,7 @@ public class ObjectPoolManager : MonoBehaviour
 		
 		swordline2_pool = new ObjectPool<PoolableObject>(5, delegate
 		{
-			Eff_SwordLine2 swordline_obj = (Eff_SwordLine2)Instantiate(swordline2_prefab);
+			Eff_SwordLine2 swordline_obj = Instantiate(swordline2_prefab);
 			swordline_obj.Create(swordline2_pool);
 			return swordline_obj;
 		});
@@ -118,7 +117,7 @@ public class ObjectPoolManager : MonoBehaviour
 		
 		swordline3_pool = new ObjectPool<PoolableObject>(5, delegate
 		{
-			Eff_SwordLine3 swordline_obj = (Eff_SwordLine3)Instantiate(swordline3_prefab);
+			Eff_SwordLine3 swordline_obj = Instantiate(swordline3_prefab);
 			swordline_obj.Create(swordline3_pool);
 			return swordline_obj;
 		});

@@ -353,7 +353,7 @@ public class QuestManager : MonoBehaviour
                 break;
             case quest_kind.rebirth:
                 txt_percent.text = string.Format("{0} / {1}", rebirth_count, quest_goal);
-                quest_percent = (float)rebirth_count / (float)quest_goal * 1f;
+                quest_percent = (float)rebirth_count / (float)quest_goal;
                 break;
         }
         img_gauge.fillAmount = quest_percent;

@@ -158,8 +158,7 @@ public class RelicManager : MonoBehaviour
 
             if (PlayerPrefs.HasKey(saving))
             {
-                int loaded = PlayerPrefs.GetInt(saving);
-                relic[i].grade = loaded;
+                relic[i].grade = PlayerPrefs.GetInt(saving);
             }
             else
             {
@@ -493,8 +492,7 @@ public class RelicManager : MonoBehaviour
             if (ranchance <= data_relic_upgrade_chance[now_relic.grade])
             {
                 string saving = "relic_grade_" + current_relic;
-                int a_grade = now_relic.grade + 1;
-                PlayerPrefs.SetInt(saving, a_grade);
+                PlayerPrefs.SetInt(saving, now_relic.grade + 1);
                 gm.mm.Pop_Message("마석 강화에 성공했다!!");
                 Load_Relic();
                 gm.cloud.SaveData();

@@ -92,13 +92,13 @@ public class SpawnManager : MonoBehaviour
             switch (spawn_loop)
             {
                 case false:
-                    PlayerPrefs.SetInt("spawn_loop", (int)0);
+                    PlayerPrefs.SetInt("spawn_loop", 0);
                     break;
                 case true:
                     btn_call_boss.SetActive(true);
                     txt_killcount.text = "수련중";
                     kill_count = 0;
-                    PlayerPrefs.SetInt("spawn_loop", (int)1);
+                    PlayerPrefs.SetInt("spawn_loop", 1);
                     break;
             }
         }
@@ -201,7 +201,7 @@ public class SpawnManager : MonoBehaviour
     }
     public void Count_World()
     {
-        world = (int)((monster_lv - 1) / 10);
+        world = (monster_lv - 1) / 10;
         if (world >= bossinfo.Length)
         {
             world = Random.Range(0, bossinfo.Length);
@@ -216,11 +216,9 @@ public class SpawnManager : MonoBehaviour
     {
         Player.instace.wait_mob.god = true;
         mob.lv = PlayerPrefs.GetInt("monster_lv");
-        string hp_name = GameManager.instance.ep.data_monster[mob.lv].hp;
-        mob.hp_origin = new BigInteger(hp_name);
+        mob.hp_origin = new BigInteger(GameManager.instance.ep.data_monster[mob.lv].hp);
         mob.hp = mob.hp_origin;
-        string drop_name = GameManager.instance.ep.data_monster[mob.lv].drop_soul;
-        mob.drop_soul = new BigInteger(drop_name);
+        mob.drop_soul = new BigInteger(GameManager.instance.ep.data_monster[mob.lv].drop_soul);
 
         if (kill_count == 10)
         {
