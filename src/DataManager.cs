@@ -99,8 +99,6 @@ public class DataManager : MonoBehaviour
         data_to_save.soul = gm.soul + "";
         data_to_save.stage = gm.sm.monster_lv;
         
-        string jsonData = JsonUtility.ToJson(data_to_save);
-        
         Debug.Log(JsonUtility.ToJson(data_to_save, true));
     }
 

@@ -602,8 +602,6 @@ public class GameManager : MonoBehaviour {
 
     public void Count_AutoSoul ()
     {
-        BigInteger temp1 = new BigInteger("0");
-
         autosoul_origin = new BigInteger(ep.data_auto_soul[st_autosoul.lv].auto_soul_produce);
     }
 

@@ -85,7 +85,6 @@ public class Player : MonoBehaviour
                     mob.hp = mob.hp_origin;
                     gm.mob.obj_monster_info.SetActive(false);
                     eff_shadow.Play();
-                    Vector3 pp = mob.transform.position;
                     // Stopping coroutines first keeps a single dash loop running if move is set
                     // again in the middle of a dash.
                     StopAllCoroutines();
